@@ -88,9 +88,7 @@ public class Pagination : MonoBehaviour
                 _currentPage = 1;
                 break;
             case "last":
-                // "Last" jumps to 10 and the clamp below cuts it to ListPages.Count, so with 4
-                // entries it lands on 4.
-                _currentPage = 10;
+                _currentPage = ListPages.Count;
                 break;
         }
         if (_currentPage <= 1)
