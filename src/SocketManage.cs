@@ -38,7 +38,7 @@ public class SocketManage : MonoBehaviour {
 	public IEnumerator CheckConnectionToMasterServer() {
 		
 		// Test connection to the master server
-		Ping pingMasterServer = new Ping("203.0.113.10");
+		Ping pingMasterServer = new Ping(ConnectionIp);
 		Debug.Log(pingMasterServer.ip);
 		
 		// Wait until ping is done, alternatively timeout after 2 seconds
