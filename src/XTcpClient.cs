@@ -45,16 +45,19 @@ public class XTcpClient
         try
         {
             MessageParse.Receive(client.GetStream(), _messages.Enqueue);
-            Connected = false;
-            if (OnDisconnected != null)
-                OnDisconnected(this, new DSCClientConnectedEventArgs());
         }
         catch (Exception)
         {
-            // A Close of our own ends the read too; that is no error.
             if (Connected)
                 Error();
+            return;
         }
+        // A Close of our own ends the read too; only the server's close is a disconnect.
+        if (!Connected)
+            return;
+        Connected = false;
+        if (OnDisconnected != null)
+            OnDisconnected(this, new DSCClientConnectedEventArgs());
     }
 
     /// <summary>The next message received, or null.</summary>
