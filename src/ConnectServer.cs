@@ -104,7 +104,7 @@ public class ConnectServer : MonoBehaviour
                 JObject saveAccount = RememberCheckmark.value ? new JObject
                     {
                         {"username", TxtUserName.value},
-                        {"password",TxtPass.value},
+                        {"password",string.Empty},
                         {"remember",RememberCheckmark.value},
                     } : new JObject
                     {
@@ -136,7 +136,12 @@ public class ConnectServer : MonoBehaviour
                 _dataObj = JObject.Parse(strData);
                 Debug.Log(_dataObj);
 
-                if (!(bool) _dataObj["result"]) return;
+                if (!(bool) _dataObj["result"])
+                {
+                    StartCoroutine(ToastController.Instancle.ShowMessage(0f, _dataObj["message"].ToString()));
+                    Loading.Instancle.HideLoading();
+                    return;
+                }
 
                 CData.Instancle.CharaterId = (long) _dataObj["data"]["newCharacterId"];
                 ConnectServerOnClick.Instancle.ApiClick_103();
@@ -144,7 +149,12 @@ public class ConnectServer : MonoBehaviour
             case 103:
                 _dataObj = JObject.Parse(strData);
                 
-                if (!(bool) _dataObj["result"]) return;
+                if (!(bool) _dataObj["result"])
+                {
+                    StartCoroutine(ToastController.Instancle.ShowMessage(0f, _dataObj["message"].ToString()));
+                    Loading.Instancle.HideLoading();
+                    return;
+                }
 
                 CData.Instancle.Name = _dataObj["data"]["name"].ToString();
                 CData.Instancle.Gold = (int) _dataObj["data"]["gold"];

@@ -24,13 +24,21 @@ public class JobTests : SceneTest
         var name = LogIn();
         var saved = JObject.Parse(PlayerPrefs.GetString("RememberAccount"));
         Assert.Equal(name, (string) saved["username"]);
-        Assert.Equal("pw", (string) saved["password"]);
+        Assert.Equal("", (string) saved["password"]);
         Assert.True((bool) saved["remember"]);
     }
 
     [Fact]
     public void NewUserGetsARoleWithStartingGold()
     {
+        // A refused role (102) or character (103) toasts and takes the loading away.
+        Loading.Instancle.ShowLoading();
+        SocketManage.Send(102, new JObject { { "userId", 0 }, { "rolename", "x" } }.ToString());
+        Until(() => Toast("Unknown user") && !Loading.Instancle.IsShow);
+        Loading.Instancle.ShowLoading();
+        ConnectServerOnClick.Instancle.ApiClick_103();
+        Until(() => Toast("Unknown character") && !Loading.Instancle.IsShow);
+
         LogIn();
         Assert.NotEqual(0, CData.Instancle.CharaterId);
         Assert.Equal("10000", Text("Money"));
