@@ -43,12 +43,12 @@ public class SocketManage : MonoBehaviour {
 		
 		// Wait until ping is done, alternatively timeout after 2 seconds
 		float startTime = Time.time;
-		// Polls every 0.1 s for at most 2 s; a ping still pending then counts as no connection.
+		// Polls every 0.1 s for at most 2 s; a ping still pending then, or failed, counts as no connection.
 		while (!pingMasterServer.isDone && Time.time < startTime + 2.0f) {
 			yield return new WaitForSeconds(0.1f);
 		}
 		
-		IsConnect = pingMasterServer.isDone;
+		IsConnect = pingMasterServer.isDone && pingMasterServer.time >= 0;
 		Debug.Log(IsConnect ? "Co Connect" : "Không có kết nối mạng, vui lòng kiểm tra đường truyền");
 	}
 

@@ -277,5 +277,11 @@ public class JobTests : SceneTest
         SocketManage.Instancle.IsConnect = false;
         ConnectServer.Instancle.StartCoroutine(SocketManage.Instancle.CheckConnectionToMasterServer());
         Until(() => SocketManage.Instancle.IsConnect);
+
+        // A ping that fails at once is no connection.
+        SocketManage.Instancle.ConnectionIp = "127.0.0.256";
+        ConnectServer.Instancle.StartCoroutine(SocketManage.Instancle.CheckConnectionToMasterServer());
+        Wait(2.5f);
+        Assert.False(SocketManage.Instancle.IsConnect);
     }
 }

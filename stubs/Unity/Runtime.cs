@@ -128,7 +128,7 @@ namespace UnityEngine
         public int size { get { return _download.IsCompletedSuccessfully ? _download.Result.Length : 0; } }
     }
 
-    /// <summary>A real echo request; done when the answer came back.</summary>
+    /// <summary>A real echo request; done when it ended, time -1 where it failed.</summary>
     public class Ping
     {
         private readonly Task<PingReply> _reply;
@@ -143,7 +143,13 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return _reply.IsCompletedSuccessfully && _reply.Result.Status == IPStatus.Success; }
+            get { return _reply.IsCompleted; }
+        }
+
+        /// <summary>The round trip in milliseconds; -1 while pending or where the request failed.</summary>
+        public int time
+        {
+            get { return _reply.IsCompletedSuccessfully && _reply.Result.Status == IPStatus.Success ? (int) _reply.Result.RoundtripTime : -1; }
         }
     }
 
