@@ -14,6 +14,7 @@ public class Pagination : MonoBehaviour
     /// Static, so every Pagination instance shares this list.
     /// </summary>
     public static List<GameObject> ListPages = new List<GameObject>();
+    private readonly List<GameObject> _numberButtons = new List<GameObject>();
 
 	void Start()
 	{
@@ -43,19 +44,19 @@ public class Pagination : MonoBehaviour
 		
         obj.GetComponent<UIToggledObjects>().activate.Add(panelPage);
 
-        ListPages.Add(obj);
+        _numberButtons.Add(obj);
 		
 		EventDelegate ev = new EventDelegate(this, "OnPageclick");
-		// Passes the 0-based index, so button "1" sends 0 and matches ListPages[0] in OnPageclick.
+		// Passes the 0-based index, so button "1" sends 0 and matches _numberButtons[0] in OnPageclick.
 		ev.parameters[0].value = (i-1);
 		obj.GetComponent<UIButton>().onClick.Add(ev);
 	}
 	
 	public void OnPageclick(int tabCode)
 	{
-		for(int i = 0; i < ListPages.Count; i++)
+		for(int i = 0; i < _numberButtons.Count; i++)
 		{
-			ListPages[i].GetComponentInChildren<UILabel>().color = (tabCode == i) ? TabChoice : TabDisable;
+			_numberButtons[i].GetComponentInChildren<UILabel>().color = (tabCode == i) ? TabChoice : TabDisable;
 		}
 	}
 

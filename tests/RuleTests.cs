@@ -128,11 +128,25 @@ public class SceneRuleTests : SceneTest
         Assert.Equal(1, Pagination.ListPages[11].transform.childCount);
         Assert.Equal("134", Pagination.ListPages[11].transform.GetChild(0).FindChild("TotalBet").GetComponent<UILabel>().text);
 
+        // Number buttons beside the pages neither count as pages nor get hidden, and a click marks its own.
+        var paginate = HistoryBet.Instancle.InitHistory.GetComponent<HistoryInit>().Paginate;
+        paginate.TabChoice = new Color(1, 0.8f, 0);
+        paginate.PrefabNumPage = new GameObject("NumPage");
+        paginate.PrefabNumPage.AddComponent<UIButton>();
+        paginate.PrefabNumPage.AddComponent<UIToggledObjects>();
+        new GameObject("Label").AddComponent<UILabel>().transform.parent = paginate.PrefabNumPage.transform;
+        Player.Prefab(paginate.PrefabNumPage);
+        for (var i = 1; i <= 12; i++)
+            paginate.InitNumber(paginate.gameObject, i, Pagination.ListPages[i - 1], Vector3.zero);
+
         foreach (var (button, page) in new[] { ("Prev", 1), ("Next", 2), ("Last", 12), ("Next", 12), ("Prev", 11), ("First", 1) })
         {
             Do("click " + button);
             Assert.Equal(page.ToString(), Text("PageLabel"));
             Assert.Equal(new[] { "Page" + page }, Pagination.ListPages.Where(p => p.activeSelf).Select(p => p.name));
         }
+        Do("click Num1");
+        Assert.Equal(paginate.TabChoice, GameObject.Find("Num1").GetComponentInChildren<UILabel>().color);
+        Assert.Equal(Color.white, Pagination.ListPages[0].GetComponentInChildren<UILabel>().color);
     }
 }
