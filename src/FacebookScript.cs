@@ -88,7 +88,7 @@ public class FacebookScript : MonoBehaviour
             {
 
                 // A share rewards only when the response carries a post id.
-                if ((_type == "share") && !String.IsNullOrEmpty(JObject.Parse(result.Text)["id"].ToString()))
+                if ((_type == "share") && !String.IsNullOrEmpty((string) JObject.Parse(result.Text)["id"]))
                 {
                     CallActionLater();
                 }
@@ -114,6 +114,10 @@ public class FacebookScript : MonoBehaviour
         {
             LastResponse = "Empty Response\n";
         }
+
+        // A share's or invite's answer uses up its reward, so a later login does not pay it again.
+        if (_type == "share" || _type == "invite")
+            CallActionLater = null;
     }
 
     public void LoginCallback(FBResult result)

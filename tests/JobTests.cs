@@ -210,6 +210,12 @@ public class JobTests : SceneTest
         System.Environment.SetEnvironmentVariable("FB_FRIENDS", "ann,ben,cat,dan,eve");
         Do("click Invite");
         Until(() => Text("Money") == "13000");
+
+        // A later Facebook login pays no bonus again.
+        Do("click FbLogout");
+        Do("click FbLogin");
+        Wait(1);
+        Assert.Equal("13000", Text("Money"));
     }
 
     [Fact]
