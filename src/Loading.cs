@@ -23,6 +23,7 @@ public class Loading : MonoBehaviour
     public void ShowLoading()
     {
         NGUITools.SetActive(gameObject, true);
+        StopAllCoroutines();
         _sprite.enabled = true;
         IsShow = true;
         _animator.Play();
@@ -30,8 +31,8 @@ public class Loading : MonoBehaviour
 
     public void HideLoading()
     {
-        // Coroutines cannot start on an inactive object. The hide lands 0.3 s later, so a
-        // ShowLoading inside that delay is undone.
+        // Coroutines cannot start on an inactive object. The hide lands 0.3 s later, unless a
+        // ShowLoading inside that delay cancels it.
         if (!gameObject.activeInHierarchy)
             return;
 

@@ -226,6 +226,11 @@ namespace UnityEngine
         {
             Player.StartCoroutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Player.StopCoroutines(this);
+        }
     }
 
     public class Transform : Component

@@ -224,6 +224,11 @@ namespace UnityEngine
                 Routines.Add(new KeyValuePair<MonoBehaviour, IEnumerator>(owner, routine));
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            Routines.RemoveAll(r => r.Key == owner);
+        }
+
         private static bool Advance(IEnumerator routine)
         {
             var more = false;
