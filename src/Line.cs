@@ -16,7 +16,6 @@ public class Line : MonoBehaviour
         var reset = new List<Tile>();
         var pos = 0;
         const int newPos = 7;
-        var totalSymbols = PayData.totalSymbols;
 
         for (var i = 1; i < 7; i++)
         {
@@ -29,7 +28,7 @@ public class Line : MonoBehaviour
             reset.Add(items[i]);
             items[i].idx = pos++;
             items[i].MoveTo(newPos);
-            var totalSymbol = totalSymbols;
+            var totalSymbol = PayData.totalSymbols;
             // Reels 0 and 4 never draw the last symbol index.
             if (idx == 0 || idx == 4)
             {
@@ -43,15 +42,15 @@ public class Line : MonoBehaviour
             if (!isLinear)
             {
                 items[i].SetTileType(Helper.RandomPos(PayData.StringIcon.Replace("5", string.Empty)));
-                var data = SlotMachine.DataCol[string.Empty + idx + string.Empty];
+                var data = SlotMachine.DataCol[idx.ToString()];
                 if (!Helper.JTokenIsNullOrEmpty(data))
                 {
-                    foreach (var i1 in data)
+                    foreach (var entry in data)
                     {
-                        var a2 = ((int) i1["icon"] == -1) ? Helper.RandomPos("012346") : (int) i1["icon"];
+                        var icon = ((int) entry["icon"] == -1) ? Helper.RandomPos("012346") : (int) entry["icon"];
                         // items is still in pre-roll order here, so "hang" 1 is the cell that
                         // lands in slot 0.
-                        items[(int)i1["hang"]].SetTileType(a2);
+                        items[(int)entry["hang"]].SetTileType(icon);
                     }
                 }
             }
