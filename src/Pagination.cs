@@ -62,14 +62,14 @@ public class Pagination : MonoBehaviour
 
     public GameObject InitPage(GameObject pageController, int index, Vector3 posPagination)
     {
-        var obj0 = new GameObject();
-        obj0.transform.parent = pageController.transform;
-        obj0.name = "Page" + index;
-        obj0.transform.localPosition = Vector3.zero;
-        obj0.transform.localScale = Vector3.one;
+        var page = new GameObject();
+        page.transform.parent = pageController.transform;
+        page.name = "Page" + index;
+        page.transform.localPosition = Vector3.zero;
+        page.transform.localScale = Vector3.one;
 
-        ListPages.Add(obj0);
-        return obj0;
+        ListPages.Add(page);
+        return page;
     }
 
     public void ChangePage(GameObject go = null)
