@@ -117,7 +117,7 @@ public class ConnectServerOnClick : MonoBehaviour
         SocketManage.Send(1004, json.ToString());
     }
 
-    public void ApiClick_1005(int goldMinus, int totalScore, int lineBid, int goldBig, int totalLineWin)
+    public void ApiClick_1005(int goldMinus, int totalScore, int lineBid, int goldBid, int totalLineWin)
     {
         if (!CheckNetworkConnect()) return;
 
@@ -127,7 +127,7 @@ public class ConnectServerOnClick : MonoBehaviour
             {"gold", goldMinus},
             {"goldRewardTotal", totalScore},
             {"lineBid", lineBid},
-            {"goldBid", goldBig},
+            {"goldBid", goldBid},
             {"lineWin", totalLineWin},
         };
         SocketManage.Send(1005, json.ToString());
