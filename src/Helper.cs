@@ -100,10 +100,10 @@ public class Helper : MonoBehaviour
     {
         // Snaps to pos1 first, so the move always starts there whatever the current position.
         tr.localPosition = pos1;
-        var _tweenParms = new TweenParms()
+        var tweenParms = new TweenParms()
             .Prop("localPosition", pos2)
             .Ease(EaseType.EaseInOutSine);
-        HOTween.To(tr, time, _tweenParms);
+        HOTween.To(tr, time, tweenParms);
     }
 
     public static IEnumerator DelayAction(float dTime, Action callback)

@@ -65,17 +65,17 @@ public class PayData
 	/// </summary>
 	public static Dictionary<int, int[]> GroupLine()
 	{
-		Dictionary<int, int[]> _groupRows = new Dictionary<int, int[]>();
+		Dictionary<int, int[]> groupRows = new Dictionary<int, int[]>();
 		// Groups 1 to 3 together hold each number from 11 to 20 exactly once, and groups 4 to 6
 		// hold each number from 21 to 30 exactly once. Keep that coverage if a group is edited.
-		_groupRows.Add(1, new int[] {16, 12, 18});
-		_groupRows.Add(2, new int[] {15, 11, 14, 20});
-		_groupRows.Add(3, new int[] {17, 13, 19});
-		_groupRows.Add(4, new int[] {26, 22, 29});
-		_groupRows.Add(5, new int[] {24, 23, 27, 28});
-		_groupRows.Add(6, new int[] {25, 21, 30});
+		groupRows.Add(1, new int[] {16, 12, 18});
+		groupRows.Add(2, new int[] {15, 11, 14, 20});
+		groupRows.Add(3, new int[] {17, 13, 19});
+		groupRows.Add(4, new int[] {26, 22, 29});
+		groupRows.Add(5, new int[] {24, 23, 27, 28});
+		groupRows.Add(6, new int[] {25, 21, 30});
 
-		return _groupRows;
+		return groupRows;
 	}
 	/// <summary>
 	/// Five bet sizes in ascending order.
