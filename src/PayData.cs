@@ -357,28 +357,28 @@ public class PayData
 		row19["icon"] = 6;
 		row19["x"] = 5;
 
-		JObject LineInit = new JObject();
-		LineInit.Add("reward1", row0);
-		LineInit.Add("reward2", row1);
-		LineInit.Add("reward3", row2);
-		LineInit.Add("reward4", row3);
-		LineInit.Add("reward5", row4);
-		LineInit.Add("reward6", row5);
-		LineInit.Add("reward7", row6);
-		LineInit.Add("reward8", row7);
-		LineInit.Add("reward9", row8);
-		LineInit.Add("reward10", row9);
-		LineInit.Add("reward11", row10);
-		LineInit.Add("reward12", row11);
-		LineInit.Add("reward13", row12);
-		LineInit.Add("reward14", row13);
-		LineInit.Add("reward15", row14);
-		LineInit.Add("reward16", row15);
-		LineInit.Add("reward17", row16);
-		LineInit.Add("reward18", row17);
-		LineInit.Add("reward19", row18);
-		LineInit.Add("reward20", row19);
-		return LineInit.ToString();
+		JObject rewards = new JObject();
+		rewards.Add("reward1", row0);
+		rewards.Add("reward2", row1);
+		rewards.Add("reward3", row2);
+		rewards.Add("reward4", row3);
+		rewards.Add("reward5", row4);
+		rewards.Add("reward6", row5);
+		rewards.Add("reward7", row6);
+		rewards.Add("reward8", row7);
+		rewards.Add("reward9", row8);
+		rewards.Add("reward10", row9);
+		rewards.Add("reward11", row10);
+		rewards.Add("reward12", row11);
+		rewards.Add("reward13", row12);
+		rewards.Add("reward14", row13);
+		rewards.Add("reward15", row14);
+		rewards.Add("reward16", row15);
+		rewards.Add("reward17", row16);
+		rewards.Add("reward18", row17);
+		rewards.Add("reward19", row18);
+		rewards.Add("reward20", row19);
+		return rewards.ToString();
 	}
 }
 
